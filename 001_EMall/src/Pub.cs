@@ -122,7 +122,7 @@ namespace EMall
 		{				
 			Fill(sSQL);
 			DataRow1 = DataSet1.Tables[0].Rows[0];
-			ConnClose();
+			SqlConnection1.Close();
 			return;
 		}
 		public void ExeSql(string sSQL)
