@@ -29,7 +29,7 @@ setup() {
 }
 
 load_database() {
-	runuser -u postgres -- dropdb --if-exists emall
+	runuser -u postgres -- dropdb --if-exists --force emall
 	runuser -u postgres -- createdb -O emall emall
 	PGPASSWORD=emall psql -h 127.0.0.1 -U emall -d emall -q -v ON_ERROR_STOP=1 -f 001_EMall/sql/EMall.sql
 }

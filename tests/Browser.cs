@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Http;
+using System.Text;
 using System.Text.RegularExpressions;
 
 namespace EMall.Tests
@@ -17,7 +18,7 @@ namespace EMall.Tests
 
 		public Browser()
 		{
-			http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() });
+			http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer(), AllowAutoRedirect = false });
 			http.Timeout = TimeSpan.FromMinutes(3);
 		}
 
@@ -48,6 +49,13 @@ namespace EMall.Tests
 
 		string Read(HttpResponseMessage response)
 		{
+			while ((int)response.StatusCode / 100 == 3)
+			{
+				// The site sends a redirect's non-ASCII characters as UTF-8 bytes; read them as browsers do.
+				var location = response.Headers.Location.OriginalString;
+				location = Encoding.UTF8.GetString(Encoding.GetEncoding(28591).GetBytes(location));
+				response = http.GetAsync(new Uri(response.RequestMessage.RequestUri, location)).Result;
+			}
 			Url = response.RequestMessage.RequestUri;
 			Html = response.Content.ReadAsStringAsync().Result;
 			return Html;

@@ -76,7 +76,7 @@ namespace EMall.Tests
 		{
 			int before = pub.GetRowCount("SELECT * FROM News");
 			string next = pub.GetMaxId("ID", "News");
-			pub.ExeSql("INSERT INTO News (ID, Title) VALUES (" + next + ", '测试新闻')");
+			pub.ExeSql("INSERT INTO News (ID, Title, DateTimed) VALUES (" + next + ", '测试新闻', '2000-01-01')");
 
 			Assert.Equal(before + 1, pub.GetRowCount("SELECT * FROM News"));
 			pub.GetRowRecord("SELECT * FROM News WHERE ID = " + next);

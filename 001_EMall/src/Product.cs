@@ -38,6 +38,7 @@ namespace EMall
 				{
 					pub.sTitle = pub.sTitle + " -- 商品明细查看 -- 记录不存在" ;
 					DataList1.Visible=false;
+					lbMsg.Text = pub.sTitle;
 				}
 			}
 			else

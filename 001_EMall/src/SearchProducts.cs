@@ -43,6 +43,7 @@ namespace EMall
 					pub.sTitle = pub.sTitle + " -- 商品查询 -- 指定查询条件, 至少要输入1个字符" ;
 					DisPage1.Visible=false;
 				}
+				lbMsg.Text = pub.sTitle;
 			}
 			else if (Request.Params["CategoryID"]!= null)
 			{			
