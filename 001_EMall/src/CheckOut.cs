@@ -72,7 +72,7 @@ namespace EMall
 			{
 				int Result = pub.spOrdersInsert(int.Parse(UserID),cartID,TextBox1.Text.Trim());
 				lbMsg.Text = "系统提示: 祝贺您, 您的订单已经成功发送, 我们的工作人员正在处理您的订单,请稍候......!";
-				lbMsg.Text = "<br><b>请记下您的订单号: </b>"+Result;
+				lbMsg.Text += "<br><b>请记下您的订单号: </b>"+Result;
 				ImageButton1.Visible = false;
 			}
 		}

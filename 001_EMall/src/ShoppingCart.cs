@@ -123,8 +123,12 @@ namespace EMall
 
 		private void ImageButton1_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
+			lbMsg.Text = "";
 			ShoppingCartUpdate();
+			// 输入错误的提示不被购物清单的信息盖掉
+			string sError = lbMsg.Text;
 			BindData();
+			if (sError != "") lbMsg.Text = sError;
 		}
 
 		private void ImageButton2_Click(object sender, System.Web.UI.ImageClickEventArgs e)
