@@ -12,7 +12,7 @@ namespace EMall.Tests
 		}
 
 		[Fact]
-		public void OpensItsOwnQueryAndQueriesAgainForTheSecondPage()
+		public void OpensItsOwnQueryQueriesAgainForTheSecondPageAndGoesNoFurtherThanTheLastPage()
 		{
 			var browser = new Browser();
 			var html = browser.Get("example/");
@@ -22,6 +22,12 @@ namespace EMall.Tests
 			html = browser.Post(Regex.Match(html, "name=\"(DisPage1\\$ctl\\d+)\" value=\"2\"").Groups[1].Value, "2");
 			Assert.Equal(new[] { "MI-14", "EOS-R6", "G7X-3", "ISBN-001", "ISBN-002" }, Rows(html));
 			Assert.Contains("第2页/共有3页", html);
+
+			// GO with a page past the last one shows the last page.
+			html = browser.Post(Regex.Match(html, "type=\"text\" name=\"([^\"]+)\"").Groups[1].Value, "9",
+				Regex.Match(html, "name=\"([^\"]+)\" value=\"GO\"").Groups[1].Value, "GO");
+			Assert.Equal(new[] { "HR-BCD", "HR-XQG", "MI-TV", "MI-PAD" }, Rows(html));
+			Assert.Contains("第3页/共有3页", html);
 		}
 	}
 }

@@ -37,6 +37,7 @@ namespace ElriRel.WebControls
 		Color titleBorderColor;
 		Unit titleBorderWidth;
 		 string text = null;
+		string connectionString = null;
 		#endregion
 
 		#region 创建另外的文本框控件
@@ -620,13 +621,13 @@ namespace ElriRel.WebControls
 		{
 			get
 			{
-				// ViewState keeps these settings across postbacks; a missing entry falls back to
-				// the documented default.
-				if(this.ViewState["ConnectionString"] == null)
+				// Kept in a field, not in ViewState, so the credentials never reach the browser; the
+				// page sets it on each request, as its markup does.
+				if(this.connectionString == null)
 					return "";
-				return (string)this.ViewState["ConnectionString"];
+				return this.connectionString;
 			}
-			set{this.ViewState["ConnectionString"]=value;}
+			set{this.connectionString=value;}
 		}	
 		
 		/// <summary>
@@ -814,6 +815,12 @@ namespace ElriRel.WebControls
 					this.PageGroupIndex = myPageIndex/this.PageGroup+1;
 				else
 					this.PageGroupIndex = myPageIndex/this.PageGroup;
+				// A page past the last one is moved to the last page of the last group.
+				if(myPageIndex>this.PageCount)
+				{
+					myPageIndex = this.PageCount;
+					this.PageGroupIndex = this.PageGroupCount;
+				}
 				// Zero or negative input is moved to page 1 of group 1.
 				if(myPageIndex<=0)
 				{
@@ -823,7 +830,8 @@ namespace ElriRel.WebControls
 				this.PageIndex = myPageIndex;
 				RefData();
 			}
-			catch{}
+			catch(FormatException){}
+			catch(OverflowException){}
 			// Both boxes are emptied whether or not the input parsed; a parse failure leaves the
 			// page unchanged.
 			myTextbox_1.Text = "";
