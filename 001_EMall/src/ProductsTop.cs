@@ -27,7 +27,7 @@ namespace EMall
 		{
 
 			//从前一页面中获取参数
-			String OrderStr = Request.Params[0];
+			String OrderStr = Request.Params["OrderBy"];
 			pub.spProductsAllOrderBy(OrderStr);
 			DisPage1.Open(pub.DataSet1);
 			DispInfo(); 
@@ -37,7 +37,7 @@ namespace EMall
 		// 数据库接口
 		private void DispInfo()
 		{
-			String OrderStr = Request.Params[0];
+			String OrderStr = Request.Params["OrderBy"];
 		}
 
 		#region Web 窗体设计器生成的代码

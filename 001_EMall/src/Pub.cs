@@ -429,8 +429,8 @@ namespace EMall
 			ConnOpen();
 			SqlCommand1 = new SqlCommand("spShoppingCartMigrate", SqlConnection1);
 			SqlCommand1.CommandType = CommandType.StoredProcedure;
-			SqlParameter ParamOldCartId = new SqlParameter("@OldCartId ", SqlDbType.NVarChar, 50);
-			SqlParameter ParamNewCartId = new SqlParameter("@NewCartId ", SqlDbType.NVarChar, 50);
+			SqlParameter ParamOldCartId = new SqlParameter("@OldCartId", SqlDbType.NVarChar, 50);
+			SqlParameter ParamNewCartId = new SqlParameter("@NewCartId", SqlDbType.NVarChar, 50);
 			SqlCommand1.Parameters.Add(ParamOldCartId);
 			SqlCommand1.Parameters.Add(ParamNewCartId);
 			ParamOldCartId.Value = sOldCartId;

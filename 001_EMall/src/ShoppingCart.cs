@@ -133,8 +133,13 @@ namespace EMall
 
 		private void ImageButton2_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
+			lbMsg.Text = "";
 			ShoppingCartUpdate();
-			if (DataGrid1.Items.Count>0) Response.Redirect("Checkout.aspx");
+			// 输入有错时留在购物车; 删除后重新绑定, 按剩下的商品决定是否结帐
+			string sError = lbMsg.Text;
+			BindData();
+			if (sError != "") lbMsg.Text = sError;
+			else if (DataGrid1.Items.Count>0) Response.Redirect("Checkout.aspx");
 			else lbMsg.Text = "系统提示: 您当前的购物清单是空的, 所以, 您还无需进行结帐付款.";
 		}
 

@@ -31,8 +31,9 @@ namespace EMall.UserControls
 			pub.BindDataList(sSQL, Datalist3);
 
 			string sSelectedID = Request.Params["SelectedID"]; 
-			if(sSelectedID != null)
-				Datalist3.SelectedIndex = System.Int32.Parse(sSelectedID);
+			int iSelectedID;
+			if(sSelectedID != null && System.Int32.TryParse(sSelectedID, out iSelectedID) && iSelectedID >= -1)
+				Datalist3.SelectedIndex = iSelectedID;
 		}
 
 		#region Web Form Designer generated code
