@@ -31,11 +31,11 @@ setup() {
 load_database() {
 	runuser -u postgres -- dropdb --if-exists --force emall
 	runuser -u postgres -- createdb -O emall emall
-	PGPASSWORD=emall psql -h 127.0.0.1 -U emall -d emall -q -v ON_ERROR_STOP=1 -f 001_EMall/sql/EMall.sql
+	PGPASSWORD=emall psql -h 127.0.0.1 -U emall -d emall -q -v ON_ERROR_STOP=1 -f EMall/sql/EMall.sql
 }
 
 build() {
-	dotnet build -v q -nologo 001_EMall/EMall.csproj
+	dotnet build -v q -nologo EMall/EMall.csproj
 	dotnet build -v q -nologo stubs/SqlServer/SqlServer.csproj
 }
 
@@ -53,7 +53,7 @@ start_pieces() {
 	dotnet stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll >"$WORK/sqlserver.log" 2>&1 &
 	PIDS+=($!)
 	wait_for "SQL Server stand-in" "bash -c 'echo > /dev/tcp/127.0.0.1/1433'"
-	fastcgi-mono-server4 /applications=/:"$ROOT/001_EMall/src/",/example/:"$ROOT/002_ElriRelWebControls/example/" \
+	fastcgi-mono-server4 /applications=/:"$ROOT/EMall/src/",/example/:"$ROOT/ElriRel.WebControls/example/" \
 		/socket=tcp:127.0.0.1:9000 >"$WORK/fastcgi.log" 2>&1 &
 	PIDS+=($!)
 	nginx -p "$ROOT/" -c host/nginx.conf &
