@@ -228,8 +228,7 @@ namespace ElriRel.WebControls
 			get
 			{ 
 				// Concatenating with an empty string turns a null style into an empty string.
-				string temp = pageTitleStyle + "";
-				return temp;}
+				return pageTitleStyle + "";}
 			set{pageTitleStyle = value;}
 		}
 
@@ -413,31 +412,31 @@ namespace ElriRel.WebControls
 			myCellTop_2.Controls.Clear();
 			myCellBottom_2.Controls.Clear();
 			//设置前面的按钮
-			Button myButton_FontTh2 = new Button();
+			Button myButton_PrivTop = new Button();
 			// In the Webdings font this caption draws an arrow glyph rather than a digit.
-			myButton_FontTh2.Text = "7";
-			myButton_FontTh2.BorderStyle = BorderStyle.None;
-			myButton_FontTh2.BackColor = Color.Transparent;
-			myButton_FontTh2.Font.Name = "Webdings";
-			myButton_FontTh2.Font.Size = this.Font.Size;
-			myButton_FontTh2.ForeColor = ForeColor;
-			myButton_FontTh2.Height = 16;
+			myButton_PrivTop.Text = "7";
+			myButton_PrivTop.BorderStyle = BorderStyle.None;
+			myButton_PrivTop.BackColor = Color.Transparent;
+			myButton_PrivTop.Font.Name = "Webdings";
+			myButton_PrivTop.Font.Size = this.Font.Size;
+			myButton_PrivTop.ForeColor = ForeColor;
+			myButton_PrivTop.Height = 16;
 			// Top and bottom bars each get their own button wired to the same handler, so either
 			// bar gives the same navigation.
-			myButton_FontTh2.Click+=new EventHandler(PrivGroup_Click);
+			myButton_PrivTop.Click+=new EventHandler(PrivGroup_Click);
 
-			Button myButton_FontTh1 = new Button();
-			myButton_FontTh1.Text = "7";
-			myButton_FontTh1.BorderStyle = BorderStyle.None;
-			myButton_FontTh1.BackColor = Color.Transparent;
-			myButton_FontTh1.Font.Name = "Webdings";
-			myButton_FontTh1.Font.Size = this.Font.Size;
-			myButton_FontTh1.ForeColor = ForeColor;
-			myButton_FontTh1.Height = 16;
-			myButton_FontTh1.Click+=new EventHandler(PrivGroup_Click);
+			Button myButton_PrivBottom = new Button();
+			myButton_PrivBottom.Text = "7";
+			myButton_PrivBottom.BorderStyle = BorderStyle.None;
+			myButton_PrivBottom.BackColor = Color.Transparent;
+			myButton_PrivBottom.Font.Name = "Webdings";
+			myButton_PrivBottom.Font.Size = this.Font.Size;
+			myButton_PrivBottom.ForeColor = ForeColor;
+			myButton_PrivBottom.Height = 16;
+			myButton_PrivBottom.Click+=new EventHandler(PrivGroup_Click);
 
-			myCellTop_2.Controls.Add(myButton_FontTh2);
-			myCellBottom_2.Controls.Add(myButton_FontTh1);
+			myCellTop_2.Controls.Add(myButton_PrivTop);
+			myCellBottom_2.Controls.Add(myButton_PrivBottom);
 
 			//设置中间组的情况
 			int j = PageGroupIndex*PageGroup;
@@ -521,8 +520,8 @@ namespace ElriRel.WebControls
 			{
 				myButton_3.Enabled = false;
 				myButton_4.Enabled = false;
-				myButton_FontTh2.Enabled = false;
-				myButton_FontTh1.Enabled = false;
+				myButton_PrivTop.Enabled = false;
+				myButton_PrivBottom.Enabled = false;
 			}
 			else if(PageGroupIndex==1)
 			{
@@ -530,38 +529,38 @@ namespace ElriRel.WebControls
 				myButton_4.Enabled = true;
 				myButton_3.Attributes.Add("style", "CURSOR: hand");
 				myButton_4.Attributes.Add("style", "CURSOR: hand");
-				myButton_FontTh2.Enabled = false;
-				myButton_FontTh1.Enabled = false;
+				myButton_PrivTop.Enabled = false;
+				myButton_PrivBottom.Enabled = false;
 			}
 			else if(PageGroupIndex==PageGroupCount)
 			{
 				myButton_3.Enabled = false;
 				myButton_4.Enabled = false;
-				myButton_FontTh2.Enabled = true;
-				myButton_FontTh1.Enabled = true;
-				myButton_FontTh2.Attributes.Add("style", "CURSOR: hand");
-				myButton_FontTh1.Attributes.Add("style", "CURSOR: hand");
+				myButton_PrivTop.Enabled = true;
+				myButton_PrivBottom.Enabled = true;
+				myButton_PrivTop.Attributes.Add("style", "CURSOR: hand");
+				myButton_PrivBottom.Attributes.Add("style", "CURSOR: hand");
 			}
 			else 
 			{
 				myButton_3.Enabled = true;
 				myButton_4.Enabled = true;
-				myButton_FontTh2.Enabled = true;
-				myButton_FontTh1.Enabled = true;
-				myButton_FontTh1.Attributes.Add("style", "CURSOR: hand");
-				myButton_FontTh2.Attributes.Add("style", "CURSOR: hand");
+				myButton_PrivTop.Enabled = true;
+				myButton_PrivBottom.Enabled = true;
+				myButton_PrivBottom.Attributes.Add("style", "CURSOR: hand");
+				myButton_PrivTop.Attributes.Add("style", "CURSOR: hand");
 				myButton_3.Attributes.Add("style", "CURSOR: hand");
 				myButton_4.Attributes.Add("style", "CURSOR: hand");
 			}
 			//设置输入文本和GO按钮
-			TextBox myTextbox_1 = new TextBox();
+			myTextbox_1 = new TextBox();
 			myTextbox_1.BorderStyle = BorderStyle.Inset;
 			myTextbox_1.BorderWidth = 1;
 			myTextbox_1.BorderColor = PageTitleColor ;
 			myTextbox_1.Width = 32;
 			myTextbox_1.Height = 18;
 
-			TextBox myTextbox_2 = new TextBox();
+			myTextbox_2 = new TextBox();
 			myTextbox_2.BorderStyle = BorderStyle.Inset;
 			myTextbox_2.BorderWidth = 1;
 			myTextbox_2.BorderColor = PageTitleColor;
@@ -570,9 +569,6 @@ namespace ElriRel.WebControls
 
 			myCellTop_2.Controls.Add(myTextbox_1);
 			myCellBottom_2.Controls.Add(myTextbox_2);
-			// The boxes are kept in fields so GoPageIndex_Click can read what the user typed.
-			this.myTextbox_1 = myTextbox_1;
-			this.myTextbox_2 = myTextbox_2;
 			
 			Button myButton_6 = new Button();
 			myButton_6.Text = "GO";
@@ -852,10 +848,10 @@ namespace ElriRel.WebControls
 			{
 				// Ceiling division of rows by PageSize; 23 rows at 10 per page give 3 pages, and 0
 				// rows give 0 pages.
-				if((int)myDataSet.Tables[0].Rows.Count%PageSize>0)
-					this.ViewState["PageCount"] =(int)myDataSet.Tables[0].Rows.Count/PageSize+1;
+				if(myDataSet.Tables[0].Rows.Count%PageSize>0)
+					this.ViewState["PageCount"] =myDataSet.Tables[0].Rows.Count/PageSize+1;
 				else
-					this.ViewState["PageCount"] =(int)myDataSet.Tables[0].Rows.Count/PageSize;
+					this.ViewState["PageCount"] =myDataSet.Tables[0].Rows.Count/PageSize;
 				// A new data set always restarts at page 1 of group 1.
 				PageIndex = 1;
 				PageGroupIndex = 1;
@@ -874,10 +870,10 @@ namespace ElriRel.WebControls
 			DataSet myDataSet = this.FindData(ConnectionString,SqlString);
 			if(myDataSet.Tables.Count>0)
 			{
-				if((int)myDataSet.Tables[0].Rows.Count%PageSize>0)
-					this.ViewState["PageCount"] =(int)myDataSet.Tables[0].Rows.Count/PageSize+1;
+				if(myDataSet.Tables[0].Rows.Count%PageSize>0)
+					this.ViewState["PageCount"] =myDataSet.Tables[0].Rows.Count/PageSize+1;
 				else
-					this.ViewState["PageCount"] =(int)myDataSet.Tables[0].Rows.Count/PageSize;
+					this.ViewState["PageCount"] =myDataSet.Tables[0].Rows.Count/PageSize;
 				PageIndex = 1;
 				PageGroupIndex = 1;
 				// This overload stores nothing in session, so later page clicks run the query
