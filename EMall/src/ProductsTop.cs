@@ -37,7 +37,6 @@ namespace EMall
 		// 数据库接口
 		private void DispInfo()
 		{
-			String OrderStr = Request.Params["OrderBy"];
 		}
 
 		#region Web 窗体设计器生成的代码

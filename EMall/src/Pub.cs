@@ -86,17 +86,17 @@ namespace EMall
 		}
 		public string GetMaxId(string fID, string TableName)
 		{
-			string str1;
-			string str2 = "SELECT TOP 1 " + fID + " FROM " + TableName + " ORDER BY " + fID + " DESC";
+			string sNewId;
+			string sSQL = "SELECT TOP 1 " + fID + " FROM " + TableName + " ORDER BY " + fID + " DESC";
 	
-			if (GetRowCount(str2) == 0)
-				str1 = "1";
+			if (GetRowCount(sSQL) == 0)
+				sNewId = "1";
 			else
 			{
-				GetRowRecord(str2);
-				str1 = (int.Parse(DataRow1[fID].ToString()) + 1).ToString();
+				GetRowRecord(sSQL);
+				sNewId = (int.Parse(DataRow1[fID].ToString()) + 1).ToString();
 			}
-			return str1;
+			return sNewId;
 		}
 		public void GetTable(string sSQL)
 		{
@@ -454,12 +454,12 @@ namespace EMall
 		public string CheckDate(System.DateTime dt)
 		{
 			string str;
-			System.DateTime dt1 = System.DateTime.Today;
-			if (dt.Date == dt1)
+			System.DateTime dtToday = System.DateTime.Today;
+			if (dt.Date == dtToday)
 				str = "今天";
-			else if (dt.AddDays(1).Date == dt1)
+			else if (dt.AddDays(1).Date == dtToday)
 				str = "昨天";
-			else if (dt.AddDays(2).Date == dt1)
+			else if (dt.AddDays(2).Date == dtToday)
 				str = "前天";
 			else
 				str = dt.Year.ToString() + "年" + dt.Month.ToString() + "月" + dt.Day.ToString() + "日";

@@ -147,7 +147,7 @@ namespace EMall
 		{
 			for (int i=0; i<DataGrid1.Items.Count; i++)
 			{
-				((CheckBox)((TableRow)DataGrid1.Items[i]).Cells[0].FindControl("cbRemove")).Checked = true;
+				((CheckBox)DataGrid1.Items[i].Cells[0].FindControl("cbRemove")).Checked = true;
 			}
 			DispInfo();
 		}
@@ -156,7 +156,7 @@ namespace EMall
 		{
 			for (int i=0; i<DataGrid1.Items.Count; i++)
 			{
-				((CheckBox)((TableRow)DataGrid1.Items[i]).Cells[0].FindControl("cbRemove")).Checked = false;
+				((CheckBox)DataGrid1.Items[i].Cells[0].FindControl("cbRemove")).Checked = false;
 			}
 			DispInfo();
 		}
